@@ -173,6 +173,7 @@ namespace thickness_gauge
 					text2 = "Error reading EXCEL template!";
 				}
 				MessageBox.Show(text2);
+				invalidPath = true;
 			}
 			if (invalidPath)
 			{
