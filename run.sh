@@ -44,6 +44,7 @@ start)
   ;;
 example)
   shift
+  rm -f "$out/ttyGauge"
   "$out/gauge" "$out/ttyGauge" "$@" &
   trap "kill $!" EXIT
   while [ ! -e "$out/ttyGauge" ]; do sleep 0.1; done

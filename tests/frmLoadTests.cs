@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -9,7 +8,6 @@ using LanguageHelp;
 using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using thickness_gauge;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
