@@ -155,13 +155,21 @@ namespace thickness_gauge.Tests
             Assert.False(form.Visible);
         }
 
-        [Fact]
-        public void Export_writes_each_listed_group_and_its_values_into_the_template()
+        /// <summary>
+        /// All, then Export into the test's folder with the shipped template.
+        /// </summary>
+        private void startExport()
         {
             myHelper.ExcelModelFileName = shipped("Template.xlsx");
             click("btnAll");
             control<TextBox>("txtFolderPath").Text = folder;
             click("btnExport");
+        }
+
+        [Fact]
+        public void Export_writes_each_listed_group_and_its_values_into_the_template()
+        {
+            startExport();
             control<Thread>("thread").Join();
 
             ISheet sheet;
@@ -185,10 +193,7 @@ namespace thickness_gauge.Tests
         [Fact]
         public void Cancel_stops_the_export_and_hides_the_progress_panel()
         {
-            myHelper.ExcelModelFileName = shipped("Template.xlsx");
-            click("btnAll");
-            control<TextBox>("txtFolderPath").Text = folder;
-            click("btnExport");
+            startExport();
             click("btnBreak");
 
             Assert.False(control<Panel>("pnlProgress").Visible);

@@ -2,8 +2,6 @@
 // build compiles these classes in place of System.Data's: only the members that DbHelperACE calls,
 // handing on to SQLite through Mono.Data.Sqlite. Access date literals (#...#) are read in the current
 // culture, the one that wrote them, and SQLite is given Access's DateDiff for the day interval.
-using System;
-using System.Data;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
