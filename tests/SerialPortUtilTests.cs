@@ -60,10 +60,13 @@ namespace thickness_gauge.Tests
         }
 
         [Fact]
-        public void Parity_that_is_no_enum_name_throws_to_the_caller()
+        public void Parity_that_is_no_enum_name_or_a_missing_port_throws_to_the_caller()
         {
             Assert.Throws<ArgumentException>(() => open("none"));
             Assert.False(port.IsOpen);
+
+            port.PortName = link + "-missing";
+            Assert.Throws<IOException>(() => port.OpenPort());
         }
 
         [Fact]
@@ -77,6 +80,10 @@ namespace thickness_gauge.Tests
             Assert.Equal(new[] { 0.25, 7, 655.35 }, history[2].ConvertAll(value => Math.Round(value, 2)));
             Assert.Null(history[3]);
             Assert.Null(history[4]);
+
+            // A gauge that does not answer: each request times out and no block is received.
+            Process.Start("kill", "-STOP " + gauge.Id).WaitForExit();
+            Assert.All(port.p_file(), Assert.Null);
         }
 
         [Fact]

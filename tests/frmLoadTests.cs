@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -90,6 +91,8 @@ namespace thickness_gauge.Tests
         [Fact]
         public void All_lists_every_group_with_its_data_count_newest_first()
         {
+            // Nothing is listed yet, so there is nothing to export.
+            Assert.False(control<Button>("btnExport").Enabled);
             click("btnAll");
 
             Assert.Equal(new[] { 3, 2, 1 }, listed("GID"));
@@ -103,7 +106,17 @@ namespace thickness_gauge.Tests
         {
             control<DateTimePicker>("dtpBegin").Value = new DateTime(2026, 12, 12, 23, 0, 0);
             control<DateTimePicker>("dtpEnd").Value = new DateTime(2026, 12, 13, 1, 0, 0);
-            click("btnFind");
+            // In a culture that writes the day first, the dates still reach the database month first.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                click("btnFind");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.Equal(new[] { 3, 2 }, listed("GID"));
             Assert.Equal("2", control<ToolStripStatusLabel>("lblCount").Text);
@@ -187,6 +200,16 @@ namespace thickness_gauge.Tests
             Assert.Equal("3.1", cell(28, 2));
             Assert.Equal("2.25", cell(56, 2));
             Assert.Equal(3, control<ProgressBar>("progressBarExcel").Value);
+            Assert.False(control<Panel>("pnlProgress").Visible);
+
+            // A template that cannot be read: its error is shown, then the export stops.
+            myHelper.ExcelModelFileName = shipped("missing.xlsx");
+            click("btnExport");
+            for (int i = 0; i < 100 && Application.OpenForms.Count < 2; i++) Thread.Sleep(50);
+            Form message = Application.OpenForms[1];
+            message.Invoke((Action)message.Close);
+            Assert.True(control<Thread>("thread").Join(5000));
+            Assert.Single(Directory.GetFiles(folder, "*.xlsx"));
             Assert.False(control<Panel>("pnlProgress").Visible);
         }
 

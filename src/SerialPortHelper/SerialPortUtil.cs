@@ -108,6 +108,7 @@ namespace SerialPortHelper
             }
             catch (Exception)
             {
+                throw;
             }
         }
         //打开串口
@@ -162,8 +163,8 @@ namespace SerialPortHelper
             Thread.Sleep(50);
             // The 50 ms pause lets the rest of a packet arrive, so it is read in one piece.
             byte[] ReceiveData = new byte[comPort.BytesToRead];
-            int count = comPort.Read(ReceiveData, 0, comPort.BytesToRead);
-            DataReceived.Invoke(new DataReceivedEventArgs(ReceiveData));
+            int count = comPort.Read(ReceiveData, 0, ReceiveData.Length);
+            DataReceived?.Invoke(new DataReceivedEventArgs(ReceiveData));
         }
 
         /// <summary>
@@ -275,7 +276,7 @@ namespace SerialPortHelper
                     //读取接收数据
                     byte[] readbuffer = new byte[comPort.BytesToRead];
                     
-                    rcount=comPort.Read(readbuffer, 0, comPort.BytesToRead);    //读取数据到字节数组中
+                    rcount=comPort.Read(readbuffer, 0, readbuffer.Length);    //读取数据到字节数组中
                     //读取到的数>0
                     length = databuffer.Length;
                     //重新调整缓存数组大小
@@ -384,7 +385,7 @@ namespace SerialPortHelper
             //排序
             for (int i = 0; i < buff_str.Length; i++)
             {
-                if (buff_str[i] == null)
+                if (string.IsNullOrEmpty(buff_str[i]))
                 {     
                     continue;
                 }

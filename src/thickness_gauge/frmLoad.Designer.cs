@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -121,7 +122,7 @@ namespace thickness_gauge
 		{
 			FindSql = "SELECT Groups.GID ,Groups.timer,Groups.Velocity, Groups.Sensor, Groups.Material, Groups.Remark, Groups.units, COUNT(data.gid) AS [Data] " +
             " FROM Groups Left JOIN DATA ON groups.gid = data.gid " +
-            " WHERE DateDiff('d', Groups.Timer, #" + dtpBegin.Value.ToShortDateString() + "#)<=0  AND DateDiff( 'd', Groups.Timer, #" + dtpEnd.Value.ToShortDateString() + "#) >=0 " +
+            " WHERE DateDiff('d', Groups.Timer, #" + dtpBegin.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + "#)<=0  AND DateDiff( 'd', Groups.Timer, #" + dtpEnd.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + "#) >=0 " +
             " GROUP BY  Groups.gid, Groups.timer,  Groups.Velocity, Groups.Sensor, Groups.Material, Groups.Remark, Groups.units " +
             " ORDER BY  Groups.timer DESC";
             findData();
@@ -486,6 +487,7 @@ namespace thickness_gauge
 			this.label3.Size = new Size(71, 17);
 			this.label3.TabIndex = 38;
 			this.label3.Text = "Select Path";
+			this.btnExport.Enabled = false;
 			this.btnExport.Font = new Font("Microsoft YaHei UI", 9f);
 			this.btnExport.Location = new Point(467, 85);
 			this.btnExport.Margin = new Padding(6);

@@ -1,7 +1,7 @@
 // Stand-in for the Access database engine (ACE OLE DB), which exists on Windows only. Off Windows the
 // build compiles these classes in place of System.Data's: only the members that DbHelperACE calls,
-// handing on to SQLite through Mono.Data.Sqlite. Access date literals (#...#) are read in the current
-// culture, the one that wrote them, and SQLite is given Access's DateDiff for the day interval.
+// handing on to SQLite through Mono.Data.Sqlite. Access date literals (#...#) are read as Access reads
+// them, month first whatever the culture, and SQLite is given Access's DateDiff for the day interval.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -42,7 +42,7 @@ namespace System.Data.OleDb
         internal static string ToSqlite(string sql)
         {
             return Regex.Replace(sql, "#([^#]*)#", m =>
-                "'" + DateTime.Parse(m.Groups[1].Value, CultureInfo.CurrentCulture).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
+                "'" + DateTime.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
         }
     }
 
