@@ -75,7 +75,7 @@ namespace thickness_gauge
 		{
 			InitializeComponent();
 			Control.CheckForIllegalCrossThreadCalls = false;
-			base.DialogResult = DialogResult.Cancel;
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		private void frmLoad_Load(object sender, EventArgs e)
@@ -143,40 +143,40 @@ namespace thickness_gauge
 
 		private void WriteExcelAll()
 		{
-			string text = "";
-			string text2 = "";
-			bool invalidPath = false;
+			string caption = "";
+			string message = "";
+			bool cannotExport = false;
 			Maticsoft.DBUtility.ExcelHelper.excelTable excelTable = new Maticsoft.DBUtility.ExcelHelper.excelTable(0, 0);
 			if (!Directory.Exists(this.txtFolderPath.Text))
 			{
 				if (myHelper.language == LanguageHelp.MyEnumLanguage.CN)
 				{
-					text = "提示";
-					text2 = "请选择正确的目录路径!";
+					caption = "提示";
+					message = "请选择正确的目录路径!";
 				}
 				else
 				{
-					text = "hint";
-					text2 = "Please choose the correct directory path!";
+					caption = "hint";
+					message = "Please choose the correct directory path!";
 				}
-				MessageBox.Show(text2, text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				invalidPath = true;
+				MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				cannotExport = true;
 			}
 			Maticsoft.DBUtility.ExcelHelper excelHelper = new Maticsoft.DBUtility.ExcelHelper(myHelper.ExcelModelFileName);
 			if (!excelHelper.ReadToDataTable())
 			{
 				if (myHelper.language == LanguageHelp.MyEnumLanguage.CN)
 				{
-					text2 = "读取EXCEL模板错误!";
+					message = "读取EXCEL模板错误!";
 				}
 				else
 				{
-					text2 = "Error reading EXCEL template!";
+					message = "Error reading EXCEL template!";
 				}
-				MessageBox.Show(text2);
-				invalidPath = true;
+				MessageBox.Show(message);
+				cannotExport = true;
 			}
-			if (invalidPath)
+			if (cannotExport)
 			{
 				this.btnFind.Enabled = true;
 				this.btnExport.Enabled = true;
@@ -236,8 +236,8 @@ namespace thickness_gauge
 					this.setCellString(ref excelHelper, excelTable, this.dsData.Tables[0].Rows[i]["units"].ToString());
 					excelTable.ROW++;
 					excelTable.ROW = returnrow;
-					string s = "SELECT DATA FROM DATA WHERE GID =" + this.dsData.Tables[0].Rows[i]["GID"].ToString();
-					DataSet dataSet = DBAcess.DbHelperACE.Query(s);
+					string sql = "SELECT DATA FROM DATA WHERE GID =" + this.dsData.Tables[0].Rows[i]["GID"].ToString();
+					DataSet dataSet = DBAcess.DbHelperACE.Query(sql);
 					for (int j = 0; j < 120; j++)
 					{
 						if (j % 20 == 0)
@@ -258,15 +258,15 @@ namespace thickness_gauge
 					excelTable.ROW += 6;
 					this.progressBarExcel.Value = i + 1;
 				}
-				string text3 = this.txtFolderPath.Text + "\\" + DateTime.Now.ToString("HH点mm分ss秒") + ".xlsx";
-				if (!excelHelper.WriteToExcel(text3))
+				string filePath = this.txtFolderPath.Text + "\\" + DateTime.Now.ToString("HH点mm分ss秒") + ".xlsx";
+				if (!excelHelper.WriteToExcel(filePath))
 				{
 					this.btnFind.Enabled = true;
 					this.btnExport.Enabled = true;
 					this.pnlProgress.Visible = false;
 					return;
 				}
-				Process.Start("explorer.exe", Path.GetDirectoryName(text3));
+				Process.Start("explorer.exe", Path.GetDirectoryName(filePath));
 				this.btnFind.Enabled = true;
 				this.btnExport.Enabled = true;
 				this.pnlProgress.Visible = false;
@@ -296,10 +296,9 @@ namespace thickness_gauge
 		private void btnLoad_Click(object sender, EventArgs e)
 		{
 			int count = this.dgvData.SelectedCells.Count;
-			while (count > 0)
+			if (count > 0)
 			{
 				myHelper.GID = Convert.ToInt32(this.dgvData.Rows[this.dgvData.SelectedCells[count - 1].RowIndex].Cells["GID"].Value);
-				break;
 			}
 			this.DialogResult = DialogResult.OK;
 			this.Close();
@@ -307,21 +306,20 @@ namespace thickness_gauge
 
 		private void btnDelete_Click(object sender, EventArgs e)
 		{
-			int num = 0;
-			int num2 = 0;
+			int gid = 0;
+			int rowIndex = 0;
 			try
 			{
-				num2 = this.dgvData.SelectedCells[0].RowIndex;
+				rowIndex = this.dgvData.SelectedCells[0].RowIndex;
 			}
 			catch (Exception)
 			{
 				return;
 			}
-			DataGridViewRow val = this.dgvData.Rows[num2];
-			num = Convert.ToInt32(val.Cells["GID"].Value);
-			string cmdText = "DELETE FROM DATA WHERE GID = " + num.ToString();
+			gid = Convert.ToInt32(this.dgvData.Rows[rowIndex].Cells["GID"].Value);
+			string cmdText = "DELETE FROM DATA WHERE GID = " + gid.ToString();
 			DBAcess.DbHelperACE.ExecuteSql(cmdText);
-			cmdText = "DELETE FROM GROUPS WHERE GID = " + num.ToString();
+			cmdText = "DELETE FROM GROUPS WHERE GID = " + gid.ToString();
 			DBAcess.DbHelperACE.ExecuteSql(cmdText);
 			findData();
 		}
@@ -334,25 +332,22 @@ namespace thickness_gauge
 			this.btnExport.Enabled = true;
 		}
 
-		private void btnSelectFolderPath_Click_1(object sender, EventArgs e)
+		private void btnSelectFolderPath_Click(object sender, EventArgs e)
 		{
-			string text;
+			string selectedPath;
 			if (Directory.Exists(this.txtFolderPath.Text))
 			{
-				text = this.txtFolderPath.Text;
+				selectedPath = this.txtFolderPath.Text;
 			}
 			else
 			{
-				text = ReadConfigHelp.ReadConfig.GetAppConfig("SaveFilePath");
+				selectedPath = ReadConfigHelp.ReadConfig.GetAppConfig("SaveFilePath");
 			}
-			string text2 = Maticsoft.DBUtility.ExcelHelper.saveFolderShow(text);
-			if (text2 == "")
+			string folderPath = Maticsoft.DBUtility.ExcelHelper.saveFolderShow(selectedPath);
+			if (folderPath != "")
 			{
-			}
-			else
-			{
-				ReadConfigHelp.ReadConfig.SetAppConfig("SaveFilePath", text2);
-				this.txtFolderPath.Text = text2;
+				ReadConfigHelp.ReadConfig.SetAppConfig("SaveFilePath", folderPath);
+				this.txtFolderPath.Text = folderPath;
 			}
 		}
 
@@ -414,7 +409,7 @@ namespace thickness_gauge
 			this.panel1.Name = "panel1";
 			this.panel1.Size = new Size(598, 84);
 			this.panel1.TabIndex = 3;
-			this.statusStrip1.Items.AddRange(new ToolStripItem[2] { this.toolStripStatusLabel1, this.lblCount });
+			this.statusStrip1.Items.AddRange(new ToolStripItem[] { this.toolStripStatusLabel1, this.lblCount });
 			this.statusStrip1.Location = new Point(0, 62);
 			this.statusStrip1.Name = "statusStrip1";
 			this.statusStrip1.Size = new Size(598, 22);
@@ -476,7 +471,7 @@ namespace thickness_gauge
 			this.btnSelectFolderPath.Text = ".....";
 			this.btnSelectFolderPath.TextAlign = ContentAlignment.TopCenter;
 			this.btnSelectFolderPath.UseVisualStyleBackColor = true;
-			this.btnSelectFolderPath.Click += new EventHandler(this.btnSelectFolderPath_Click_1);
+			this.btnSelectFolderPath.Click += new EventHandler(this.btnSelectFolderPath_Click);
 			this.txtFolderPath.Location = new Point(101, 85);
 			this.txtFolderPath.Name = "txtFolderPath";
 			this.txtFolderPath.Size = new Size(328, 23);
