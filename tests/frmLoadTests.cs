@@ -58,7 +58,7 @@ namespace thickness_gauge.Tests
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
-                SqliteCommand command = new SqliteCommand("INSERT INTO Groups VALUES (@gid, @timer, 5900, 'P1', 'Steel', 'test', 'mm')", connection);
+                SqliteCommand command = new SqliteCommand("INSERT INTO Groups VALUES (@gid, @timer, 5900, 'S1', 'Steel', 'test', 'mm')", connection);
                 command.Parameters.AddWithValue("@gid", gid);
                 command.Parameters.AddWithValue("@timer", timer);
                 command.ExecuteNonQuery();
@@ -193,7 +193,7 @@ namespace thickness_gauge.Tests
             string cell(int row, int column) => sheet.GetRow(row).GetCell(column).ToString();
             Assert.Equal(new[] { "Name", "Value", "1-20", "21-40", "41-60", "61-80", "81-100", "101-120" }, Enumerable.Range(0, 8).Select(column => cell(0, column)));
             Assert.Equal(new[] { "Timer", "Velocity", "Sensor", "Material", "Remark", "units" }, Enumerable.Range(1, 6).Select(row => cell(row, 0)));
-            Assert.Equal(new[] { "5900", "P1", "Steel", "test", "mm" }, Enumerable.Range(2, 5).Select(row => cell(row, 1)));
+            Assert.Equal(new[] { "5900", "S1", "Steel", "test", "mm" }, Enumerable.Range(2, 5).Select(row => cell(row, 1)));
             Assert.Equal(new[] { "4", "5", "6.125", "---.--" }, Enumerable.Range(1, 4).Select(row => cell(row, 2)));
             Assert.Equal("---.--", cell(20, 7));
             Assert.Equal("Name", cell(27, 0));

@@ -66,7 +66,7 @@ namespace ReadConfigHelp
         /// </summary>
         public static void readConfig()
         {
-            string shom;
+            string message;
             try
             {
                 // Missing keys leave empty values here. Only a failure to load or search the file
@@ -83,12 +83,12 @@ namespace ReadConfigHelp
             catch (Exception)
             {
                 if (thickness_gauge.myHelper.language == LanguageHelp.MyEnumLanguage.CN)
-                { shom = "配置文件出现错误，请正确设置配置文件!"; }
+                { message = "配置文件出现错误，请正确设置配置文件!"; }
                 else
                 {
-                    shom = "There is an error in the configuration file, please set the configuration file correctly!";
+                    message = "There is an error in the configuration file, please set the configuration file correctly!";
                 }
-                MessageBox.Show(shom);
+                MessageBox.Show(message);
             }
           
         }

@@ -163,7 +163,7 @@ namespace SerialPortHelper
             Thread.Sleep(50);
             // The 50 ms pause lets the rest of a packet arrive, so it is read in one piece.
             byte[] ReceiveData = new byte[comPort.BytesToRead];
-            int count = comPort.Read(ReceiveData, 0, ReceiveData.Length);
+            comPort.Read(ReceiveData, 0, ReceiveData.Length);
             DataReceived?.Invoke(new DataReceivedEventArgs(ReceiveData));
         }
 
